@@ -82,7 +82,7 @@ namespace BRARORIA.DBModule
                 while (reader.Read())
                 {
                     DataRow row = dt.NewRow();
-                    for (int i = 0; i < dt.Columns.Count && i < reader.FieldCount; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                         row[i] = CellText(reader.GetValue(i));
                     dt.Rows.Add(row);
                 }
