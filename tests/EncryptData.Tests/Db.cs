@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using BRARORIA.BLL.Extend;
 using BRARORIA.DBModule;
 using BRARORIA.EHR.Library;
@@ -39,6 +40,12 @@ namespace EncryptData.Tests
             DataTable dt = Rows(table, employeeColumn, employeeId);
             EncryptSalary.DecryptLists(table, dt);
             return dt;
+        }
+
+        //一行中几列的值
+        internal static object[] Values(DataRow row, params string[] columns)
+        {
+            return columns.Select(c => row[c]).ToArray();
         }
 
         internal static long ErrorLogCount(string methodName)

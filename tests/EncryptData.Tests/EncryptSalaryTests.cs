@@ -99,8 +99,7 @@ namespace EncryptData.Tests
             Assert.True(EncryptSalary.SaveOvertimeFee(e, "100", "200", "300", "50", "25.5", "2024", "3", "march", Db.User));
             DataTable dt = Db.Decrypted("salOvertimeFee", "EmployeeID", e);
             Assert.Equal(new object[] { "100", "200", "300", "50", "25.5", "675.5" },
-                new[] { "workDayOvertimeFee", "weekDayOvertimeFee", "holidayOvertimeFee", "dutyFee", "meetingsOvertimeFee", "overtimeFeeTotal" }
-                    .Select(c => dt.Rows[0][c]).ToArray());
+                Db.Values(dt.Rows[0], "workDayOvertimeFee", "weekDayOvertimeFee", "holidayOvertimeFee", "dutyFee", "meetingsOvertimeFee", "overtimeFeeTotal"));
             // a figure that is not a number leaves the total unset
             Assert.True(EncryptSalary.SaveOvertimeFee(e, "100", "200", "300", "", "25.5", "2024", "3", "again", Db.User));
             dt = Db.Decrypted("salOvertimeFee", "EmployeeID", e);
@@ -142,7 +141,7 @@ namespace EncryptData.Tests
             Assert.True(EncryptSalary.SavePerformanceBonus(e, "1000", "2000", "3000", "400", "2024", "5", "", Db.User));
             DataTable dt = Db.Decrypted("salPerformanceBonus", "EmployeeID", e);
             Assert.Equal(new object[] { "1000", "2000", "3000", "400", "6400" },
-                new[] { "projectBonus", "quarterBonus", "yearendBonus", "otherBonus", "bonusTotal" }.Select(c => dt.Rows[0][c]).ToArray());
+                Db.Values(dt.Rows[0], "projectBonus", "quarterBonus", "yearendBonus", "otherBonus", "bonusTotal"));
         }
 
         [Fact]

@@ -19,11 +19,6 @@ namespace EncryptData.Tests
             return new[] { first, second }.Select(e => Db.Decrypted(table, employeeColumn, e).Rows.Cast<DataRow>().Single()).ToArray();
         }
 
-        private static object[] Values(DataRow row, params string[] columns)
-        {
-            return columns.Select(c => row[c]).ToArray();
-        }
-
         [Fact]
         public void SaveUploadBaseDataImportsAndUpdatesOnASecondRun()
         {
@@ -31,8 +26,8 @@ namespace EncryptData.Tests
             Assert.Equal(1, EncryptSalary.SaveUploadBaseData("data/BaseSalary.xlsx", user));
             Assert.Equal(1, EncryptSalary.SaveUploadBaseData("data/BaseSalary.xlsx", user));
             DataRow[] rows = Imported("salBaseSalary", "EmployeeID");
-            Assert.Equal(new object[] { "5000", "5200", new DateTime(2024, 12, 31) }, Values(rows[0], "BaseSalary", "BaseSalaryHou", "ExpireDate"));
-            Assert.Equal(new object[] { "6000", "6000" }, Values(rows[1], "BaseSalary", "BaseSalaryHou"));
+            Assert.Equal(new object[] { "5000", "5200", new DateTime(2024, 12, 31) }, Db.Values(rows[0], "BaseSalary", "BaseSalaryHou", "ExpireDate"));
+            Assert.Equal(new object[] { "6000", "6000" }, Db.Values(rows[1], "BaseSalary", "BaseSalaryHou"));
         }
 
         [Fact]
@@ -41,8 +36,8 @@ namespace EncryptData.Tests
             Assert.Equal(1, EncryptSalary.SaveUploadOvertimeFeeData("data/OvertimeFee.xlsx", user));
             DataRow[] rows = Imported("salOvertimeFee", "EmployeeID");
             string[] columns = { "workDayOvertimeFee", "weekDayOvertimeFee", "holidayOvertimeFee", "dutyFee", "meetingsOvertimeFee", "overtimeFeeTotal", "month" };
-            Assert.Equal(new object[] { "100", "200", "300", "50", "25.5", "675.5", 3 }, Values(rows[0], columns));
-            Assert.Equal(new object[] { "10", "20", "30", "40", "50", "150", 3 }, Values(rows[1], columns));
+            Assert.Equal(new object[] { "100", "200", "300", "50", "25.5", "675.5", 3 }, Db.Values(rows[0], columns));
+            Assert.Equal(new object[] { "10", "20", "30", "40", "50", "150", 3 }, Db.Values(rows[1], columns));
         }
 
         [Fact]
@@ -50,7 +45,7 @@ namespace EncryptData.Tests
         {
             Assert.Equal(1, EncryptSalary.SaveUpLoadLargeClassBonusData("data/LargeClassBonus.xlsx", user));
             DataRow[] rows = Imported("salLargeClassBonus", "EmployeeID");
-            Assert.Equal(new object[] { "800", 2024, 4 }, Values(rows[0], "largeClassBonus", "year", "month"));
+            Assert.Equal(new object[] { "800", 2024, 4 }, Db.Values(rows[0], "largeClassBonus", "year", "month"));
             Assert.Equal("900.5", rows[1]["largeClassBonus"]);
         }
 
@@ -60,8 +55,8 @@ namespace EncryptData.Tests
             Assert.Equal(1, EncryptSalary.SaveUpLoadBasicSubsidyData("data/BasicSubsidy.xlsx", user));
             DataRow[] rows = Imported("salBasicSubsidy", "EmployeeID");
             string[] columns = { "houseSubsidy", "communicationSubsidy", "diningSubsidy", "travelSubsidy", "otherSubsidy", "fixedSubsidy", "subsidyTotal", "endDate" };
-            Assert.Equal(new object[] { "1000", "200", "300", "400", "50", "600", "1950", new DateTime(2024, 12, 31) }, Values(rows[0], columns));
-            Assert.Equal(new object[] { "1", "2", "3", "4", "5", "6", "15", new DateTime(1900, 1, 1) }, Values(rows[1], columns));
+            Assert.Equal(new object[] { "1000", "200", "300", "400", "50", "600", "1950", new DateTime(2024, 12, 31) }, Db.Values(rows[0], columns));
+            Assert.Equal(new object[] { "1", "2", "3", "4", "5", "6", "15", new DateTime(1900, 1, 1) }, Db.Values(rows[1], columns));
         }
 
         [Fact]
@@ -70,8 +65,8 @@ namespace EncryptData.Tests
             Assert.Equal(1, EncryptSalary.SaveUpLoadPerformanceBonusData("data/PerformanceBonus.xlsx", user));
             DataRow[] rows = Imported("salPerformanceBonus", "EmployeeID");
             string[] columns = { "projectBonus", "quarterBonus", "yearendBonus", "otherBonus", "bonusTotal", "month" };
-            Assert.Equal(new object[] { "1000", "2000", "3000", "400", "6400", 5 }, Values(rows[0], columns));
-            Assert.Equal(new object[] { "1", "2", "3", "4", "10", 5 }, Values(rows[1], columns));
+            Assert.Equal(new object[] { "1000", "2000", "3000", "400", "6400", 5 }, Db.Values(rows[0], columns));
+            Assert.Equal(new object[] { "1", "2", "3", "4", "10", 5 }, Db.Values(rows[1], columns));
         }
 
         [Fact]
@@ -80,8 +75,8 @@ namespace EncryptData.Tests
             Assert.Equal(1, EncryptSalary.SaveUpLoadSalaryReissueData("data/SalaryReissue.xlsx", user));
             DataRow[] rows = Imported("salSalaryReissue", "EmployeeId");
             string[] columns = { "reissueSum", "reissueYear", "reissueMonth", "year", "month" };
-            Assert.Equal(new object[] { "1200", 2024, 1, 2024, 6 }, Values(rows[0], columns));
-            Assert.Equal(new object[] { "800.5", 2024, 2, 2024, 6 }, Values(rows[1], columns));
+            Assert.Equal(new object[] { "1200", 2024, 1, 2024, 6 }, Db.Values(rows[0], columns));
+            Assert.Equal(new object[] { "800.5", 2024, 2, 2024, 6 }, Db.Values(rows[1], columns));
         }
     }
 }
