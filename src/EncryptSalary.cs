@@ -263,7 +263,7 @@ namespace EncryptData
                     baseData.EffectDate = DateTime.Parse(EffectDate);
 
                     decimal coffVal = 1;
-                    decimal.TryParse(coff, out coffVal);
+                    if (!decimal.TryParse(coff, out coffVal)) coffVal = 1;
                     baseData.CommissionCoff = coffVal;
 
                     try
@@ -283,7 +283,7 @@ namespace EncryptData
                     baseData.EffectDate = DateTime.Parse(EffectDate);
                     baseData.EffectDate = DateTime.Parse(EffectDate);
                     decimal coffVal = 1;
-                    decimal.TryParse(coff, out coffVal);
+                    if (!decimal.TryParse(coff, out coffVal)) coffVal = 1;
                     baseData.CommissionCoff = coffVal;
                     try
                     {
@@ -335,7 +335,7 @@ namespace EncryptData
                     baseData.EffectDate = DateTime.Parse(EffectDate);
 
                     decimal coffVal = 1;
-                    decimal.TryParse(coff, out coffVal);
+                    if (!decimal.TryParse(coff, out coffVal)) coffVal = 1;
                     baseData.CommissionCoff = coffVal;
 
                     try
@@ -356,7 +356,7 @@ namespace EncryptData
                     baseData.EffectDate = DateTime.Parse(EffectDate);
                     baseData.PositiveBaseSalary = PositiveBaseSalary;
                     decimal coffVal = 1;
-                    decimal.TryParse(coff, out coffVal);
+                    if (!decimal.TryParse(coff, out coffVal)) coffVal = 1;
                     baseData.CommissionCoff = coffVal;
                     try
                     {
@@ -513,8 +513,8 @@ namespace EncryptData
                     overtimeFee.meetingsOvertimeFee = Encrypt(meetingsOvertimeFee, overtimeFee.ID.ToString());
                     try
                     {
-                        float total = float.Parse(workDayOvertimeFee) + float.Parse(weekDayOvertimeFee) + float.Parse(holidayOvertimeFee) +
-                            float.Parse(dutyFee) + float.Parse(meetingsOvertimeFee);
+                        decimal total = decimal.Parse(workDayOvertimeFee) + decimal.Parse(weekDayOvertimeFee) + decimal.Parse(holidayOvertimeFee) +
+                            decimal.Parse(dutyFee) + decimal.Parse(meetingsOvertimeFee);
                         string totalStr = total.ToString();
                         overtimeFee.overtimeFeeTotal = Encrypt(totalStr, overtimeFee.ID.ToString());
                     }
@@ -536,13 +536,13 @@ namespace EncryptData
                     overtimeFee.meetingsOvertimeFee = Encrypt(meetingsOvertimeFee, overtimeFee.ID.ToString());
                     try
                     {
-                        float total = float.Parse(workDayOvertimeFee) + float.Parse(weekDayOvertimeFee) + float.Parse(holidayOvertimeFee) +
-                            float.Parse(dutyFee) + float.Parse(meetingsOvertimeFee);
+                        decimal total = decimal.Parse(workDayOvertimeFee) + decimal.Parse(weekDayOvertimeFee) + decimal.Parse(holidayOvertimeFee) +
+                            decimal.Parse(dutyFee) + decimal.Parse(meetingsOvertimeFee);
                         string totalStr = total.ToString();
                         overtimeFee.overtimeFeeTotal = Encrypt(totalStr, overtimeFee.ID.ToString());
                     }
                     catch
-                    { }
+                    { overtimeFee.overtimeFeeTotal = null; }
                     overtimeFee.des = des;
                     bll.Update(overtimeFee);
                 }
@@ -591,8 +591,8 @@ namespace EncryptData
                     basicSubsidy.fixedSubsidy = Encrypt(fixedSubsidy, basicSubsidy.ID.ToString());
                     try
                     {
-                        float total = float.Parse(houseSubsidy) + float.Parse(communicationSubsidy) + float.Parse(diningSubsidy) +
-                            float.Parse(travelSubsidy) + float.Parse(otherSubsidy);
+                        decimal total = decimal.Parse(houseSubsidy) + decimal.Parse(communicationSubsidy) + decimal.Parse(diningSubsidy) +
+                            decimal.Parse(travelSubsidy) + decimal.Parse(otherSubsidy);
                         string totalStr = total.ToString();
                         basicSubsidy.subsidyTotal = Encrypt(totalStr, basicSubsidy.ID.ToString());
                     }
@@ -614,12 +614,12 @@ namespace EncryptData
                     basicSubsidy.fixedSubsidy = Encrypt(fixedSubsidy, basicSubsidy.ID.ToString());
                     try
                     {
-                        float total = float.Parse(houseSubsidy) + float.Parse(communicationSubsidy) + float.Parse(diningSubsidy) +
-                            float.Parse(travelSubsidy) + float.Parse(otherSubsidy);
+                        decimal total = decimal.Parse(houseSubsidy) + decimal.Parse(communicationSubsidy) + decimal.Parse(diningSubsidy) +
+                            decimal.Parse(travelSubsidy) + decimal.Parse(otherSubsidy);
                         string totalStr = total.ToString();
                         basicSubsidy.subsidyTotal = Encrypt(totalStr, basicSubsidy.ID.ToString());
                     }
-                    catch { }
+                    catch { basicSubsidy.subsidyTotal = null; }
                     basicSubsidy.startDate = DateTime.Parse(startDate);
                     basicSubsidy.endDate = DateTime.Parse(endDate);
                     basicSubsidy.des = basicSubsidy_des;
@@ -714,8 +714,8 @@ namespace EncryptData
                     performanceBonusClass.otherBonus = Encrypt(otherBonus, performanceBonusClass.ID.ToString());
                     try
                     {
-                        float total = float.Parse(projectBonus) + float.Parse(quarterBonus) + float.Parse(yearendBonus) +
-                            float.Parse(otherBonus);
+                        decimal total = decimal.Parse(projectBonus) + decimal.Parse(quarterBonus) + decimal.Parse(yearendBonus) +
+                            decimal.Parse(otherBonus);
                         string totalStr = total.ToString();
                         performanceBonusClass.bonusTotal = Encrypt(totalStr, performanceBonusClass.ID.ToString());
                     }
@@ -735,12 +735,12 @@ namespace EncryptData
                     performanceBonusClass.otherBonus = Encrypt(otherBonus, performanceBonusClass.ID.ToString());
                     try
                     {
-                        float total = float.Parse(projectBonus) + float.Parse(quarterBonus) + float.Parse(yearendBonus) +
-                            float.Parse(otherBonus);
+                        decimal total = decimal.Parse(projectBonus) + decimal.Parse(quarterBonus) + decimal.Parse(yearendBonus) +
+                            decimal.Parse(otherBonus);
                         string totalStr = total.ToString();
                         performanceBonusClass.bonusTotal = Encrypt(totalStr, performanceBonusClass.ID.ToString());
                     }
-                    catch { }
+                    catch { performanceBonusClass.bonusTotal = null; }
                     performanceBonusClass.des = des;
                     bll.Update(performanceBonusClass);
                 }

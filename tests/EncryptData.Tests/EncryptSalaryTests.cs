@@ -51,7 +51,7 @@ namespace EncryptData.Tests
             Assert.Equal("5500", dt.Rows[0]["BaseSalary"]);
             Assert.Equal("5700", dt.Rows[0]["BaseSalaryHou"]);
             Assert.Equal("4000", dt.Rows[0]["PositiveBaseSalary"]);
-            Assert.Equal(0m, dt.Rows[0]["CommissionCoff"]);
+            Assert.Equal(1m, dt.Rows[0]["CommissionCoff"]);
             Assert.Equal(new DateTime(2024, 12, 31), dt.Rows[0]["ExpireDate"]);
         }
 
@@ -100,12 +100,12 @@ namespace EncryptData.Tests
             DataTable dt = Db.Decrypted("salOvertimeFee", "EmployeeID", e);
             Assert.Equal(new object[] { "100", "200", "300", "50", "25.5", "675.5" },
                 Db.Values(dt.Rows[0], "workDayOvertimeFee", "weekDayOvertimeFee", "holidayOvertimeFee", "dutyFee", "meetingsOvertimeFee", "overtimeFeeTotal"));
-            // a figure that is not a number leaves the total unset
+            // a figure that is not a number leaves the total unset, not the old one
             Assert.True(EncryptSalary.SaveOvertimeFee(e, "100", "200", "300", "", "25.5", "2024", "3", "again", Db.User));
             dt = Db.Decrypted("salOvertimeFee", "EmployeeID", e);
             Assert.Single(dt.Rows);
             Assert.Equal(DBNull.Value, dt.Rows[0]["dutyFee"]);
-            Assert.Equal("675.5", dt.Rows[0]["overtimeFeeTotal"]);
+            Assert.Equal(DBNull.Value, dt.Rows[0]["overtimeFeeTotal"]);
             Assert.Equal("again", dt.Rows[0]["des"]);
         }
 
@@ -121,6 +121,8 @@ namespace EncryptData.Tests
             Assert.Equal("600", dt.Rows[0]["fixedSubsidy"]);
             Assert.Equal("1960", dt.Rows[0]["subsidyTotal"]);
             Assert.Equal(new DateTime(2025, 1, 1), dt.Rows[0]["startDate"]);
+            Assert.True(EncryptSalary.SaveBasicSubsidy(e, "1000", "", "300", "400", "60", "600", "2025-01-01", "2025-12-31", "new", Db.User));
+            Assert.Equal(DBNull.Value, Db.Decrypted("salBasicSubsidy", "EmployeeID", e).Rows[0]["subsidyTotal"]);
         }
 
         [Fact]
@@ -142,6 +144,8 @@ namespace EncryptData.Tests
             DataTable dt = Db.Decrypted("salPerformanceBonus", "EmployeeID", e);
             Assert.Equal(new object[] { "1000", "2000", "3000", "400", "6400" },
                 Db.Values(dt.Rows[0], "projectBonus", "quarterBonus", "yearendBonus", "otherBonus", "bonusTotal"));
+            Assert.True(EncryptSalary.SavePerformanceBonus(e, "1000", "2000", "", "400", "2024", "5", "", Db.User));
+            Assert.Equal(DBNull.Value, Db.Decrypted("salPerformanceBonus", "EmployeeID", e).Rows[0]["bonusTotal"]);
         }
 
         [Fact]
