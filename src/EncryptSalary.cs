@@ -14,23 +14,18 @@ namespace EncryptData
         {
             if (id == null || id.Trim() == string.Empty || value == null || value.Trim() == string.Empty) return null;
 
-            string py1 = id.Replace("-", "");
-            string py2 = "DES3_SECRET_PLACEHOLDER=";
-            string encrypt = DES3.EncryptString(py1, py2, value);
-
-            return encrypt;
+            string key = id.Replace("-", "");
+            string iv = "DES3_SECRET_PLACEHOLDER=";
+            return DES3.EncryptString(key, iv, value);
         }
 
         public static string Decrypt(string value, string id)
         {
             if (id == null || id.Trim() == string.Empty || value == null || value.Trim() == string.Empty) return null;
 
-            string py1 = id.Replace("-", "");
-            string py2 = "DES3_SECRET_PLACEHOLDER=";
-            string cge = value;
-            string deCode = DES3.DecryptString(py1, py2, cge);
-
-            return deCode;
+            string key = id.Replace("-", "");
+            string iv = "DES3_SECRET_PLACEHOLDER=";
+            return DES3.DecryptString(key, iv, value);
         }
 
         public static void DecryptLists(string entityName, DataTable dt)
