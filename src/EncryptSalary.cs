@@ -988,7 +988,7 @@ namespace EncryptData
                         dataBase = bll.GetEntityByCondition("EmployeeID='" + empId + "' and year=" +
                             yearInt + " and month=" + monthInt) as salLargeClassBonus;
 
-                        decimal largeClassBonusValue = new decimal(0);
+                        decimal largeClassBonusValue = 0;
                         decimal.TryParse(largeClassBonus, out largeClassBonusValue);
                         if (dataBase == null)
                         {
@@ -1055,7 +1055,7 @@ namespace EncryptData
                         string diningSubsidy = dr["餐饮补助"].ToString().Trim();
                         string travelSubsidy = dr["差旅补助"].ToString().Trim();
                         string otherSubsidy = dr["其他补助"].ToString().Trim();
-                        string subsidlessTotal = dr["补助合计"].ToString().Trim();
+                        string totalSubsidy = dr["补助合计"].ToString().Trim();
                         string fixedSubsidy = dr["定额补助"].ToString().Trim();
                         string startDate = dr["起始时间"].ToString().Trim();
                         string endDate = dr["终止时间"].ToString().Trim();
@@ -1073,33 +1073,33 @@ namespace EncryptData
                         string empId = emp.ID.ToString();
                         dataBase = bll.GetEntityByCondition("EmployeeID='" + empId + "'") as salBasicSubsidy;
 
-                        decimal houseInt = new decimal(0);
-                        decimal communicationInt = new decimal(0);
-                        decimal diningInt = new decimal(0);
-                        decimal travelInt = new decimal(0);
-                        decimal otherInt = new decimal(0);
-                        decimal fixedInt = new decimal(0);
-                        decimal totalInt = new decimal(-1);
-                        decimal.TryParse(houseSubsidy, out houseInt);
-                        decimal.TryParse(communicationSubsidy, out communicationInt);
-                        decimal.TryParse(diningSubsidy, out diningInt);
-                        decimal.TryParse(travelSubsidy, out travelInt);
-                        decimal.TryParse(otherSubsidy, out otherInt);
-                        decimal.TryParse(fixedSubsidy, out fixedInt);
-                        decimal.TryParse(subsidlessTotal, out totalInt);
-                        totalInt = houseInt + communicationInt + diningInt + travelInt + otherInt;
+                        decimal houseValue = 0;
+                        decimal communicationValue = 0;
+                        decimal diningValue = 0;
+                        decimal travelValue = 0;
+                        decimal otherValue = 0;
+                        decimal fixedValue = 0;
+                        decimal totalValue = -1;
+                        decimal.TryParse(houseSubsidy, out houseValue);
+                        decimal.TryParse(communicationSubsidy, out communicationValue);
+                        decimal.TryParse(diningSubsidy, out diningValue);
+                        decimal.TryParse(travelSubsidy, out travelValue);
+                        decimal.TryParse(otherSubsidy, out otherValue);
+                        decimal.TryParse(fixedSubsidy, out fixedValue);
+                        decimal.TryParse(totalSubsidy, out totalValue);
+                        totalValue = houseValue + communicationValue + diningValue + travelValue + otherValue;
                         if (dataBase == null)
                         {
                             dataBase = new BRARORIA.EHR.Library.salBasicSubsidy();
                             dataBase.ID = System.Guid.NewGuid();
                             dataBase.EmployeeID = new Guid(empId);
-                            dataBase.houseSubsidy = Encrypt(houseInt.ToString(), dataBase.ID.ToString());
-                            dataBase.communicationSubsidy = Encrypt(communicationInt.ToString(), dataBase.ID.ToString());
-                            dataBase.diningSubsidy = Encrypt(diningInt.ToString(), dataBase.ID.ToString());
-                            dataBase.travelSubsidy = Encrypt(travelInt.ToString(), dataBase.ID.ToString());
-                            dataBase.otherSubsidy = Encrypt(otherInt.ToString(), dataBase.ID.ToString());
-                            dataBase.fixedSubsidy = Encrypt(fixedInt.ToString(), dataBase.ID.ToString());
-                            dataBase.subsidyTotal = Encrypt(totalInt.ToString(), dataBase.ID.ToString());
+                            dataBase.houseSubsidy = Encrypt(houseValue.ToString(), dataBase.ID.ToString());
+                            dataBase.communicationSubsidy = Encrypt(communicationValue.ToString(), dataBase.ID.ToString());
+                            dataBase.diningSubsidy = Encrypt(diningValue.ToString(), dataBase.ID.ToString());
+                            dataBase.travelSubsidy = Encrypt(travelValue.ToString(), dataBase.ID.ToString());
+                            dataBase.otherSubsidy = Encrypt(otherValue.ToString(), dataBase.ID.ToString());
+                            dataBase.fixedSubsidy = Encrypt(fixedValue.ToString(), dataBase.ID.ToString());
+                            dataBase.subsidyTotal = Encrypt(totalValue.ToString(), dataBase.ID.ToString());
                             dataBase.startDate = start;
                             dataBase.endDate = end;
                             dataBase.AddTime = DateTime.Now;
@@ -1108,13 +1108,13 @@ namespace EncryptData
                         }
                         else
                         {
-                            dataBase.houseSubsidy = Encrypt(houseInt.ToString(), dataBase.ID.ToString());
-                            dataBase.communicationSubsidy = Encrypt(communicationInt.ToString(), dataBase.ID.ToString());
-                            dataBase.diningSubsidy = Encrypt(diningInt.ToString(), dataBase.ID.ToString());
-                            dataBase.travelSubsidy = Encrypt(travelInt.ToString(), dataBase.ID.ToString());
-                            dataBase.otherSubsidy = Encrypt(otherInt.ToString(), dataBase.ID.ToString());
-                            dataBase.fixedSubsidy = Encrypt(fixedInt.ToString(), dataBase.ID.ToString());
-                            dataBase.subsidyTotal = Encrypt(totalInt.ToString(), dataBase.ID.ToString());
+                            dataBase.houseSubsidy = Encrypt(houseValue.ToString(), dataBase.ID.ToString());
+                            dataBase.communicationSubsidy = Encrypt(communicationValue.ToString(), dataBase.ID.ToString());
+                            dataBase.diningSubsidy = Encrypt(diningValue.ToString(), dataBase.ID.ToString());
+                            dataBase.travelSubsidy = Encrypt(travelValue.ToString(), dataBase.ID.ToString());
+                            dataBase.otherSubsidy = Encrypt(otherValue.ToString(), dataBase.ID.ToString());
+                            dataBase.fixedSubsidy = Encrypt(fixedValue.ToString(), dataBase.ID.ToString());
+                            dataBase.subsidyTotal = Encrypt(totalValue.ToString(), dataBase.ID.ToString());
                             dataBase.startDate = start;
                             dataBase.endDate = end;
                             dataBase.AddTime = DateTime.Now;
@@ -1182,27 +1182,27 @@ namespace EncryptData
                         dataBase = bll.GetEntityByCondition("EmployeeID='" + empId + "' and year=" +
                             yearInt + " and month=" + monthInt) as salPerformanceBonus;
 
-                        decimal projectInt = new decimal(0);
-                        decimal quarterInt = new decimal(0);
-                        decimal yearendInt = new decimal(0);
-                        decimal otherInt = new decimal(0);
-                        decimal totalInt = new decimal(-1);
-                        decimal.TryParse(projectBonus, out projectInt);
-                        decimal.TryParse(quarterBonus, out quarterInt);
-                        decimal.TryParse(yearendBonus, out yearendInt);
-                        decimal.TryParse(otherBonus, out otherInt);
-                        decimal.TryParse(totalBonus, out totalInt);
-                        totalInt = projectInt + quarterInt + yearendInt + otherInt;
+                        decimal projectValue = 0;
+                        decimal quarterValue = 0;
+                        decimal yearendValue = 0;
+                        decimal otherValue = 0;
+                        decimal totalValue = -1;
+                        decimal.TryParse(projectBonus, out projectValue);
+                        decimal.TryParse(quarterBonus, out quarterValue);
+                        decimal.TryParse(yearendBonus, out yearendValue);
+                        decimal.TryParse(otherBonus, out otherValue);
+                        decimal.TryParse(totalBonus, out totalValue);
+                        totalValue = projectValue + quarterValue + yearendValue + otherValue;
                         if (dataBase == null)
                         {
                             dataBase = new BRARORIA.EHR.Library.salPerformanceBonus();
                             dataBase.ID = System.Guid.NewGuid();
                             dataBase.EmployeeID = new Guid(empId);
-                            dataBase.projectBonus = Encrypt(projectInt.ToString(), dataBase.ID.ToString());
-                            dataBase.quarterBonus = Encrypt(quarterInt.ToString(), dataBase.ID.ToString());
-                            dataBase.yearendBonus = Encrypt(yearendInt.ToString(), dataBase.ID.ToString());
-                            dataBase.otherBonus = Encrypt(otherInt.ToString(), dataBase.ID.ToString());
-                            dataBase.bonusTotal = Encrypt(totalInt.ToString(), dataBase.ID.ToString());
+                            dataBase.projectBonus = Encrypt(projectValue.ToString(), dataBase.ID.ToString());
+                            dataBase.quarterBonus = Encrypt(quarterValue.ToString(), dataBase.ID.ToString());
+                            dataBase.yearendBonus = Encrypt(yearendValue.ToString(), dataBase.ID.ToString());
+                            dataBase.otherBonus = Encrypt(otherValue.ToString(), dataBase.ID.ToString());
+                            dataBase.bonusTotal = Encrypt(totalValue.ToString(), dataBase.ID.ToString());
                             dataBase.year = yearInt;
                             dataBase.month = monthInt;
                             dataBase.AddTime = DateTime.Now;
@@ -1211,11 +1211,11 @@ namespace EncryptData
                         }
                         else
                         {
-                            dataBase.projectBonus = Encrypt(projectInt.ToString(), dataBase.ID.ToString());
-                            dataBase.quarterBonus = Encrypt(quarterInt.ToString(), dataBase.ID.ToString());
-                            dataBase.yearendBonus = Encrypt(yearendInt.ToString(), dataBase.ID.ToString());
-                            dataBase.otherBonus = Encrypt(otherInt.ToString(), dataBase.ID.ToString());
-                            dataBase.bonusTotal = Encrypt(totalInt.ToString(), dataBase.ID.ToString());
+                            dataBase.projectBonus = Encrypt(projectValue.ToString(), dataBase.ID.ToString());
+                            dataBase.quarterBonus = Encrypt(quarterValue.ToString(), dataBase.ID.ToString());
+                            dataBase.yearendBonus = Encrypt(yearendValue.ToString(), dataBase.ID.ToString());
+                            dataBase.otherBonus = Encrypt(otherValue.ToString(), dataBase.ID.ToString());
+                            dataBase.bonusTotal = Encrypt(totalValue.ToString(), dataBase.ID.ToString());
                             dataBase.AddTime = DateTime.Now;
                             dataBase.AddUser = addUser;
                             bll.Update(dataBase);
@@ -1283,7 +1283,7 @@ namespace EncryptData
                         dataBase = bll.GetEntityByCondition("EmployeeID='" + empId + "' and reissueYear=" +
                             reissueYearInt + " and reissueMonth=" + reissueMonthInt) as salSalaryReissue;
 
-                        decimal salaryValue = new decimal(0);
+                        decimal salaryValue = 0;
                         decimal.TryParse(salary, out salaryValue);
                         if (dataBase == null)
                         {
