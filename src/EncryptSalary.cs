@@ -276,7 +276,6 @@ namespace EncryptData
                     baseData.BaseSalary = Encrypt(BaseSalary, baseData.ID.ToString());
                     baseData.BaseSalaryHou = Encrypt(BaseSalaryHou, baseData.ID.ToString());
                     baseData.EffectDate = DateTime.Parse(EffectDate);
-                    baseData.EffectDate = DateTime.Parse(EffectDate);
                     decimal coffVal = 1;
                     if (!decimal.TryParse(coff, out coffVal)) coffVal = 1;
                     baseData.CommissionCoff = coffVal;
@@ -347,7 +346,6 @@ namespace EncryptData
                 {
                     baseData.BaseSalary = Encrypt(BaseSalary, baseData.ID.ToString());
                     baseData.BaseSalaryHou = Encrypt(BaseSalaryHou, baseData.ID.ToString());
-                    baseData.EffectDate = DateTime.Parse(EffectDate);
                     baseData.EffectDate = DateTime.Parse(EffectDate);
                     baseData.PositiveBaseSalary = PositiveBaseSalary;
                     decimal coffVal = 1;
