@@ -508,8 +508,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(workDayOvertimeFee) + decimal.Parse(weekDayOvertimeFee) + decimal.Parse(holidayOvertimeFee) +
                             decimal.Parse(dutyFee) + decimal.Parse(meetingsOvertimeFee);
-                        string totalStr = total.ToString();
-                        overtimeFee.overtimeFeeTotal = Encrypt(totalStr, overtimeFee.ID.ToString());
+                        overtimeFee.overtimeFeeTotal = Encrypt(total.ToString(), overtimeFee.ID.ToString());
                     }
                     catch
                     { }
@@ -531,8 +530,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(workDayOvertimeFee) + decimal.Parse(weekDayOvertimeFee) + decimal.Parse(holidayOvertimeFee) +
                             decimal.Parse(dutyFee) + decimal.Parse(meetingsOvertimeFee);
-                        string totalStr = total.ToString();
-                        overtimeFee.overtimeFeeTotal = Encrypt(totalStr, overtimeFee.ID.ToString());
+                        overtimeFee.overtimeFeeTotal = Encrypt(total.ToString(), overtimeFee.ID.ToString());
                     }
                     catch
                     { overtimeFee.overtimeFeeTotal = null; }
@@ -586,8 +584,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(houseSubsidy) + decimal.Parse(communicationSubsidy) + decimal.Parse(diningSubsidy) +
                             decimal.Parse(travelSubsidy) + decimal.Parse(otherSubsidy);
-                        string totalStr = total.ToString();
-                        basicSubsidy.subsidyTotal = Encrypt(totalStr, basicSubsidy.ID.ToString());
+                        basicSubsidy.subsidyTotal = Encrypt(total.ToString(), basicSubsidy.ID.ToString());
                     }
                     catch { }
                     basicSubsidy.startDate = DateTime.Parse(startDate);
@@ -609,8 +606,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(houseSubsidy) + decimal.Parse(communicationSubsidy) + decimal.Parse(diningSubsidy) +
                             decimal.Parse(travelSubsidy) + decimal.Parse(otherSubsidy);
-                        string totalStr = total.ToString();
-                        basicSubsidy.subsidyTotal = Encrypt(totalStr, basicSubsidy.ID.ToString());
+                        basicSubsidy.subsidyTotal = Encrypt(total.ToString(), basicSubsidy.ID.ToString());
                     }
                     catch { basicSubsidy.subsidyTotal = null; }
                     basicSubsidy.startDate = DateTime.Parse(startDate);
@@ -709,8 +705,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(projectBonus) + decimal.Parse(quarterBonus) + decimal.Parse(yearendBonus) +
                             decimal.Parse(otherBonus);
-                        string totalStr = total.ToString();
-                        performanceBonusClass.bonusTotal = Encrypt(totalStr, performanceBonusClass.ID.ToString());
+                        performanceBonusClass.bonusTotal = Encrypt(total.ToString(), performanceBonusClass.ID.ToString());
                     }
                     catch { }
                     performanceBonusClass.year = int.Parse(year);
@@ -730,8 +725,7 @@ namespace EncryptData
                     {
                         decimal total = decimal.Parse(projectBonus) + decimal.Parse(quarterBonus) + decimal.Parse(yearendBonus) +
                             decimal.Parse(otherBonus);
-                        string totalStr = total.ToString();
-                        performanceBonusClass.bonusTotal = Encrypt(totalStr, performanceBonusClass.ID.ToString());
+                        performanceBonusClass.bonusTotal = Encrypt(total.ToString(), performanceBonusClass.ID.ToString());
                     }
                     catch { performanceBonusClass.bonusTotal = null; }
                     performanceBonusClass.des = des;
@@ -1354,9 +1348,7 @@ namespace EncryptData
             object data = dbSql.GetSingle(sqlCmd);
             if (data == null || data.ToString() == string.Empty)
                 return null;
-            string dePwd = Decrypt(data.ToString(), userId);
-
-            return dePwd;
+            return Decrypt(data.ToString(), userId);
         }
 
         //保存用户密码
@@ -1371,7 +1363,7 @@ namespace EncryptData
             else
                 sqlCmd = "update salSalaryUserJoin set UserPwd='" + SqlText(encode) + "' where UserID='" + SqlText(userId) + "'";
             int affectRows = dbSql.ExecuteSql(sqlCmd);
-            return affectRows > 0 ? true : false;
+            return affectRows > 0;
         }
 
         //SQL字符串转义
